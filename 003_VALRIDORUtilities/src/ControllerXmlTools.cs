@@ -1,0 +1,7 @@
+namespace VALRIDOR.Utilities
+{
+    public class ControllerXmlTools
+    {
+        public ControllerXmlTools() { }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALRIDOR.Utilities
+{
+    public interface ITwoWayEncrypter
+    {
+        string Encrypt(string unencrypted);
+        string Decrypt(string encrypted);
+    }
+}
