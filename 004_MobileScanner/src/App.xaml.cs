@@ -1,4 +1,3 @@
-using MobileScanner.View;
 using Galbelio.MobileScanner.Utilities;
 using GardaRen.ApiModels.System;
 using Quartermaster.Wms.ApiImplementation;

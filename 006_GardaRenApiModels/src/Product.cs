@@ -24,6 +24,6 @@ namespace GardaRen.ApiModels
         /// </summary>
         public long Min { get; set; }           // Always have at least this amount on hand (used in assisted buying)
         public long Max { get; set; }           // Don't have more than this amount on hand (used in assisted buying)
-        public Supplier Supplier { get; set; }  // Current preferred supplier (used in assisted buying)
+        public Wms.Supplier Supplier { get; set; }  // Current preferred supplier (used in assisted buying)
     }
 }

@@ -35,7 +35,7 @@ namespace GardaRen.ApiModels
         public string DeliveryNoteRequested { get; set; }
         public string CarrierRequested { get; set; }
         public string CarrierServiceRequested { get; set; }
-        public List<TrackingInfo> TrackingInfo { get; set; }
+        public List<TrackingMessage> TrackingInfo { get; set; }
         public string CurrencySymbol { get; set; }
         public decimal? MerchandiseValue { get; set; }  // Total of Merchandise Value (Sum of Lines.MerchandiseValue)
         public decimal? Shipping { get; set; }          // Value of Shipping

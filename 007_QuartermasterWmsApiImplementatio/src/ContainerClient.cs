@@ -1,6 +1,9 @@
 using VALRIDOR.ApiClient;
 using GardaRen.ApiModels;
 using GardaRen.ApiModels.Wms;
+using Container = GardaRen.ApiModels.Wms.Container;
+using StockItem = GardaRen.ApiModels.Wms.StockItem;
+using EDocumentStatus = GardaRen.ApiModels.Wms.EDocumentStatus;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

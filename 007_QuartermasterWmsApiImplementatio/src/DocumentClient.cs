@@ -1,6 +1,7 @@
 using VALRIDOR.ApiClient;
 using GardaRen.ApiModels;
 using GardaRen.ApiModels.Wms;
+using EDocumentStatus = GardaRen.ApiModels.Wms.EDocumentStatus;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Net.Http;
@@ -126,7 +127,7 @@ namespace Quartermaster.Wms.ApiImplementation
         /// <summary>
         /// A null qty or serialNo is sent as an empty parameter, not left out.
         /// </summary>
-        public async Task<ListProcessingResult<DocumentProductLine>> PackItem(System.Guid documentId, System.Guid documentProductLineId, int? qty, string serialNo)
+        public async Task<ListProcessingResult<DocumentProductLine>> PackItem(System.Guid documentId, System.Guid documentProductLineId, int? qty, string serialNo = null)
         {
             var qsBuilder = HttpUtility.ParseQueryString(string.Empty);
             qsBuilder.Add("documentProductLineId", documentProductLineId.ToString());

@@ -1,6 +1,7 @@
 using VALRIDOR.ApiClient;
 using GardaRen.ApiModels;
 using GardaRen.ApiModels.Wms;
+using EDocumentStatus = GardaRen.ApiModels.Wms.EDocumentStatus;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

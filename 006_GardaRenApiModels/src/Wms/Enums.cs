@@ -14,7 +14,8 @@ namespace GardaRen.ApiModels.Wms
 
     public enum ECapabilities
     {
-        InnerItemsHandled
+        InnerItemsHandled,
+        useWarehouseProductPacks
     }
 
     /// <summary>

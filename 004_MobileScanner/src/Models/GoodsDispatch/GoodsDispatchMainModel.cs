@@ -7,6 +7,7 @@ using Xamarin.Forms;
 using VALRIDOR.Utilities;
 using GardaRen.ApiModels.Wms;
 using GardaRen.ApiModels;
+using EDocumentStatus = GardaRen.ApiModels.Wms.EDocumentStatus;
 
 namespace MobileScanner.Models.GoodsDispatch
 {
@@ -66,7 +67,7 @@ namespace MobileScanner.Models.GoodsDispatch
             // Only one request is awaited, so the result holds a single list, flattened by
             // SelectMany.
             var documents = await Task.WhenAll(
-                App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.Outbound, EDocumentStatus.Ongoing)
+                App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.GoodsDispatch, EDocumentStatus.Allocated)
                 );
 
             // Sorted newest first by creation time before adding, so list order follows that sort.

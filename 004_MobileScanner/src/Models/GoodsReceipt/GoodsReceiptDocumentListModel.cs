@@ -58,10 +58,10 @@ namespace MobileScanner.Models.GoodsReceipt
 
             (from t in
                     await Task.WhenAll(
-                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.SalesOrder, EDocumentStatus.Saved, null, null, null, null, null),
-                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.SalesOrder, EDocumentStatus.InProgress, null, null, null, null, null),
-                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.StockTransfer, EDocumentStatus.Saved, null, null, null, null, null),
-                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.StockTransfer, EDocumentStatus.InProgress, null, null, null, null, null))
+                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.GoodsReceipt, EDocumentStatus.Pending, null, null, null, null, null),
+                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.GoodsReceipt, EDocumentStatus.Unloading, null, null, null, null, null),
+                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.DirectGoodsReceipt, EDocumentStatus.Pending, null, null, null, null, null),
+                        App.DocumentClient.GetListAsync(false, false, SelectedCompany.Id, EDocumentType.DirectGoodsReceipt, EDocumentStatus.Unloading, null, null, null, null, null))
                 select t).SelectMany(t => t).OrderByDescending(o => o.Auditing.CreatedTimestamp).Where(w => w.CompanyId == SelectedCompany.Id && !SelectedCompanyDocuments.Any(a => a.Document.Id == w.Id))
             .ToList().ForEach(s =>
             {

@@ -1,4 +1,3 @@
-using MobileScanner.Data;
 using MobileScanner.Models.GoodsDispatch;
 using GardaRen.ApiModels.Wms;
 using Plugin.Settings;

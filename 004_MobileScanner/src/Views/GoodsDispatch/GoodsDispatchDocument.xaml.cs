@@ -81,7 +81,7 @@ namespace MobileScanner.Views.GoodsDispatch
                         {
                             if (await DisplayActionSheet("Complete Document as DISPATCHED", null, null, "Yes", "No") == "Yes")
                             {
-                                await App.DocumentClient.ChangeDocumentStatus(Model.Document.Id, EDocumentStatus.Dispatched, true);
+                                await App.DocumentClient.ChangeDocumentStatus(Model.Document.Id, EDocumentStatus.Despatched, true);
                                 await PopAwaitableAsync(true);
                             }
 

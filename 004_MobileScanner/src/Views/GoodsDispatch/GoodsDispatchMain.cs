@@ -55,7 +55,7 @@ namespace MobileScanner.Views.GoodsDispatch
 
             // Check if document is available for packing and open the page.  Otherwise cancel and display error.
             if (doc.Model.Document.Type != EDocumentType.GoodsDispatch ||
-                !new List<EDocumentStatus>() { EDocumentStatus.ReadyToOpen, EDocumentStatus.PartFulfilled }.Contains(doc.Model.Document.Status))
+                !new List<EDocumentStatus>() { EDocumentStatus.Allocated, EDocumentStatus.Picking }.Contains(doc.Model.Document.Status))
             {
                 await DisplayAlert("Error", $"Document ID {doc.Model.DocumentId} is not available for packing.", "OK");
                 return;

@@ -310,7 +310,7 @@ namespace MobileScanner.Views.GoodsReceipt
                             SplitPacks = false,
                             PackQty = items.Model.PackQty,
                             Product = newProduct.ProductData,
-                            ProductType = EProductType.Pack,
+                            ProductType = EProductType.Carton,
                             QtyAllocated = 0,
                             QtyRequested = 0,
                             Ref1 = "",
@@ -323,7 +323,7 @@ namespace MobileScanner.Views.GoodsReceipt
                             Ref7 = "",
                             Ref8 = "",
                             Ref9 = "",
-                            Status = EDocumentStatus.NotSet
+                            Status = EDocumentStatus.NoStatus
                         });
                     Model.Document = await App.DocumentClient.SaveAsync(Model.Document);
                     // The line added above was sent with Id = Guid.Empty. Look it up again in the
@@ -361,7 +361,7 @@ namespace MobileScanner.Views.GoodsReceipt
                         Ref9 = "",
                         SerialNumber1 = s,
                         SerialNumber2 = "",
-                        Type = EProductType.Pack
+                        Type = EProductType.Carton
 
                     }).ToList();
 

@@ -1,5 +1,3 @@
-using VALRIDOR;
-using Galbelio.ApiModels.Wms.GoodsReceipt;
 using MobileScanner.Models.GoodsReceipt;
 using System;
 using System.Threading.Tasks;

@@ -105,8 +105,8 @@ namespace MobileScanner.Views.GoodsReceipt
 
 
             //only load the document if it has an allowed status, and if it is a GRPO or GRN, otherwise show a error:
-            if (!(_doc.Model.Document.Type == EDocumentType.GRPO || _doc.Model.Document.Type == EDocumentType.GRN) ||
-                !(new List<EDocumentStatus>() { EDocumentStatus.NEW, EDocumentStatus.CLOSED, EDocumentStatus.FINISHED }.Contains(_doc.Model.Document.Status)))
+            if (!(_doc.Model.Document.Type == EDocumentType.GoodsReceipt || _doc.Model.Document.Type == EDocumentType.DirectGoodsReceipt) ||
+                !(new List<EDocumentStatus>() { EDocumentStatus.Pending, EDocumentStatus.Unloading, EDocumentStatus.Putaway }.Contains(_doc.Model.Document.Status)))
             {
                 await DisplayAlert("Error", "Document ID " + _doc.Model.DocumentId + " is not available for receipt.", "OK");
                 return;
@@ -165,7 +165,7 @@ namespace MobileScanner.Views.GoodsReceipt
             }
         }
 
-        private async Task OnQuickFindCompleted(object sender, EventArgs e)
+        private async void OnQuickFindCompleted(object sender, EventArgs e)
         {
             try
             {
