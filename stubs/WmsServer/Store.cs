@@ -73,6 +73,14 @@ namespace WmsServer
             return id == Guid.Empty ? Guid.NewGuid() : id;
         }
 
+        /// <summary>Replaces the stored one in its place, or adds a new one.</summary>
+        static void Put<T>(List<T> list, T item, Predicate<T> same)
+        {
+            var index = list.FindIndex(same);
+            if (index < 0) list.Add(item);
+            else list[index] = item;
+        }
+
         static bool Same(string a, string b)
         {
             return string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
@@ -120,8 +128,7 @@ namespace WmsServer
         public WmsCompany SaveCompany(WmsCompany company)
         {
             company.Id = NewIdIfEmpty(company.Id);
-            Companies.RemoveAll(c => c.Id == company.Id);
-            Companies.Add(company);
+            Put(Companies, company, c => c.Id == company.Id);
             return company;
         }
 
@@ -130,8 +137,7 @@ namespace WmsServer
         public CollectionDeliveryAddress SaveAddress(CollectionDeliveryAddress address)
         {
             address.Id = NewIdIfEmpty(address.Id);
-            Addresses.RemoveAll(a => a.Id == address.Id);
-            Addresses.Add(address);
+            Put(Addresses, address, a => a.Id == address.Id);
             return address;
         }
 
@@ -162,8 +168,7 @@ namespace WmsServer
             }
             product.Auditing = product.Auditing ?? new Auditing();
             product.Auditing.EditedTimestamp = DateTime.Now;
-            Products.RemoveAll(p => p.Id == product.Id);
-            Products.Add(product);
+            Put(Products, product, p => p.Id == product.Id);
             return product;
         }
 
@@ -188,8 +193,7 @@ namespace WmsServer
         {
             outer.Id = NewIdIfEmpty(outer.Id);
             outer.Auditing = outer.Auditing ?? new Auditing();
-            Outers.RemoveAll(o => o.Id == outer.Id);
-            Outers.Add(outer);
+            Put(Outers, outer, o => o.Id == outer.Id);
             return outer;
         }
         #endregion

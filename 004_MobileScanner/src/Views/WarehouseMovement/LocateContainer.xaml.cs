@@ -129,7 +129,7 @@ namespace MobileScanner.Views.WarehouseMovement
                     }
 
                     //see if we have something in the location
-                    if (await locationEmptyTask)
+                    if (!await locationEmptyTask)
                     {
                         var proceed = await DisplayAlert("Location not empty", "Location is not empty - continue?", "Yes", "No");
 
