@@ -65,14 +65,14 @@ namespace MobileScanner.Device
             done.Task.GetAwaiter().GetResult();
         }
 
-        /// <summary>Waits until the app has stopped reacting: nothing queued or running, no HTTP request out, for a short while.</summary>
+        /// <summary>Waits until the app has stopped reacting: nothing queued or running here or in the thread pool, no HTTP request out, for a short while.</summary>
         public void WaitIdle(int quietMs = 300, int timeoutMs = 30000)
         {
             var watch = Stopwatch.StartNew();
             while (watch.ElapsedMilliseconds < timeoutMs)
             {
                 Thread.Sleep(20);
-                if (queue.Count == 0 && working == 0 && requests == 0 && Stopwatch.GetElapsedTime(lastWork).TotalMilliseconds > quietMs)
+                if (queue.Count == 0 && working == 0 && requests == 0 && ThreadPool.PendingWorkItemCount == 0 && Stopwatch.GetElapsedTime(lastWork).TotalMilliseconds > quietMs)
                     return;
             }
         }
@@ -255,13 +255,13 @@ namespace MobileScanner.Device
 
         object Find(string target)
         {
-            Screen();
+            var screen = Screen();
             if (int.TryParse(target, out var number) && number >= 1 && number <= controls.Count)
                 return controls[number - 1].target;
             var parts = target.Split('#');
             var nth = parts.Length > 1 && int.TryParse(parts[1], out var n) ? n : 1;
             var found = controls.Where(c => string.Equals(c.label, parts[0].Trim(), StringComparison.OrdinalIgnoreCase)).Skip(nth - 1).FirstOrDefault();
-            return found.target ?? throw new ArgumentException("No control " + target + " on the screen.");
+            return found.target ?? throw new ArgumentException($"No control {target} on the screen:\n{screen}");
         }
 
         void Act(string verb, object control, string text)
