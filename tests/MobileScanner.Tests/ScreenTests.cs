@@ -55,6 +55,8 @@ namespace MobileScanner.Tests
             phone.Shows("Document ID 3 is not available for receipt.");
             phone.Do("tap OK", "enter 2 4");
             phone.Shows("Document ID 4 is not available for receipt.");
+            phone.Do("tap OK", "enter 2 99");
+            phone.Shows("Error loading goods receipt document:", "404: Not Found");
             phone.Do("tap OK", "enter 2 GR2");
             phone.Shows("== Goods Receipt Document ==", "PO-1002");
             phone.Do("tap Close", "enter 2 1");
@@ -112,6 +114,8 @@ namespace MobileScanner.Tests
             phone.Shows("Document ID 1 is not available for packing.");
             phone.Do("tap OK", "enter 2 6");
             phone.Shows("Document ID 6 is not available for packing.");
+            phone.Do("tap OK", "enter 2 gd99");
+            phone.Shows("There was a problem opening the document:", "404: Not Found");
             phone.Do("tap OK", "enter 2 GD5");
             phone.Shows("== Pack Dispatch ==", "SO-2002");
         }

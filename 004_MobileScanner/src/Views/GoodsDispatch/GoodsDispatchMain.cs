@@ -49,7 +49,7 @@ namespace MobileScanner.Views.GoodsDispatch
             }
         }
 
-        private async void OpenDocument(Guid id)
+        private async Task OpenDocument(Guid id)
         {
             var doc = new GoodsDispatchDocument(id);
 
@@ -80,7 +80,7 @@ namespace MobileScanner.Views.GoodsDispatch
             {
                 // The button's CommandParameter is bound to the row's Document, so each row opens
                 // its own document.
-                OpenDocument(((Document)b.CommandParameter).Id);
+                await OpenDocument(((Document)b.CommandParameter).Id);
             }
             catch (Exception ex)
             {
@@ -161,7 +161,7 @@ namespace MobileScanner.Views.GoodsDispatch
                 // Convert to zero-padded Guid
                 var docId = integerId.ToZeroPaddedGuid();
 
-                OpenDocument(docId);
+                await OpenDocument(docId);
                 QuickFind.Text = null;
             }
             catch (Exception ex)

@@ -57,9 +57,7 @@ namespace MobileScanner.Views.GoodsReceipt
             {
                 GoodsReceiptDocumentListItem currentitem = (GoodsReceiptDocumentListItem)_button.CommandParameter;
 
-                // OpenDocument is not awaited, so this returns before the document opens. Errors
-                // it raises after its first await do not reach this catch.
-                OpenDocument(currentitem.Document.Id);
+                await OpenDocument(currentitem.Document.Id);
             }
             catch (Exception ex)
             {
@@ -96,7 +94,7 @@ namespace MobileScanner.Views.GoodsReceipt
             }
         }
 
-        private async void OpenDocument(Guid id)
+        private async Task OpenDocument(Guid id)
         {
             //open the receipt screen:
             GoodsReceiptDocument _doc = new GoodsReceiptDocument();
@@ -178,7 +176,7 @@ namespace MobileScanner.Views.GoodsReceipt
                 int.TryParse(_parsekey, out _docid);
 
 
-                OpenDocument(_docid.ToZeroPaddedGuid());
+                await OpenDocument(_docid.ToZeroPaddedGuid());
                 QuickFind.Text = null;
                 
             }
