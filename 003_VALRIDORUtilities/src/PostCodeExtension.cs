@@ -14,16 +14,17 @@ namespace VALRIDOR.Utilities
 
         public static long GBPostCodeToInt64(this string input)
         {
-            byte[] BinString = Convert.FromBase64String(input.Trim().ToUpper().Replace(" ", ""));
+            byte[] BinString = Convert.FromBase64String(input.Trim().ToUpper().Replace(" ", "").PadLeft(8, '+'));
 
             if (BinString.Length > 8) throw new Exception("Value is greater than 64bits, truncation would occure!");
 
+            Array.Resize(ref BinString, 8);
             return BitConverter.ToInt64(BinString, 0);
         }
 
         public static string GBPostCodeFromInt64(this long input)
         {
-            return GBPostCodeFormatted(Convert.ToBase64String(BitConverter.GetBytes(input)));
+            return GBPostCodeFormatted(Convert.ToBase64String(BitConverter.GetBytes(input), 0, 6).TrimStart('+'));
         }
 
         public static string GBPostCodeFormatted(this string input)
@@ -35,7 +36,7 @@ namespace VALRIDOR.Utilities
 
             if (!IsPostcode(working)) throw new Exception("Postcode is not a valid GB postcode.");
 
-            working = working.Substring(working.Length - 4, 3) + " " + working.Substring(0, working.Length - 3);
+            working = working.Substring(0, working.Length - 3) + " " + working.Substring(working.Length - 3);
 
             return working;
         }
