@@ -26,16 +26,26 @@ namespace MobileScanner.Device
     {
         readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
         readonly Thread thread;
-        int working, requests;
+        // Marks the app's ExecutionContext, which flows from here to the thread pool work it starts.
+        readonly AsyncLocal<MainLoop> app;
+        int working, elsewhere, requests;
         long lastWork = Stopwatch.GetTimestamp();
         public Action<Exception> Crashed = ex => Console.WriteLine("!! " + ex);
 
         public MainLoop()
         {
             DiagnosticListener.AllListeners.Subscribe(this);
+            // Counts the other threads running the app's work (a reply read and parsed on the thread pool).
+            app = new AsyncLocal<MainLoop>(change =>
+            {
+                if (!change.ThreadContextChanged || IsMainThread) return;
+                if (change.CurrentValue != null) Interlocked.Increment(ref elsewhere);
+                else { lastWork = Stopwatch.GetTimestamp(); Interlocked.Decrement(ref elsewhere); }
+            });
             thread = new Thread(() =>
             {
                 SetSynchronizationContext(this);
+                app.Value = this;
                 foreach (var (callback, state) in queue.GetConsumingEnumerable())
                 {
                     Interlocked.Increment(ref working);
@@ -65,14 +75,14 @@ namespace MobileScanner.Device
             done.Task.GetAwaiter().GetResult();
         }
 
-        /// <summary>Waits until the app has stopped reacting: nothing queued or running here or in the thread pool, no HTTP request out, for a short while.</summary>
+        /// <summary>Waits until the app has stopped reacting: nothing queued or running here or on another thread, no HTTP request out, for a short while.</summary>
         public void WaitIdle(int quietMs = 300, int timeoutMs = 30000)
         {
             var watch = Stopwatch.StartNew();
             while (watch.ElapsedMilliseconds < timeoutMs)
             {
                 Thread.Sleep(20);
-                if (queue.Count == 0 && working == 0 && requests == 0 && ThreadPool.PendingWorkItemCount == 0 && Stopwatch.GetElapsedTime(lastWork).TotalMilliseconds > quietMs)
+                if (queue.Count == 0 && working == 0 && elsewhere == 0 && requests == 0 && ThreadPool.PendingWorkItemCount == 0 && Stopwatch.GetElapsedTime(lastWork).TotalMilliseconds > quietMs)
                     return;
             }
         }
