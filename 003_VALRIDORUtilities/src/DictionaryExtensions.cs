@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 
@@ -37,7 +38,7 @@ namespace VALRIDOR.Utilities
             }
             string type = property.GetType().GetProperty(path).PropertyType.Name;
             if(type == "Boolean") property.GetType().GetProperty(path).SetValue(property, Boolean.Parse(value.ToString()), null);
-            else property.GetType().GetProperty(path).SetValue(property, value, null);
+            else property.GetType().GetProperty(path).SetValue(property, value is string text ? TypeDescriptor.GetConverter(property.GetType().GetProperty(path).PropertyType).ConvertFromInvariantString(text) : value, null);
         }
 
         /// <description>

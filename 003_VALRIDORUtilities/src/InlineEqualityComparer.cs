@@ -17,7 +17,7 @@ namespace VALRIDOR.Utilities
 
         public int GetHashCode(T obj)
         {
-            return obj.GetHashCode();
+            return 0;
         }
         public Func<T, T, bool> Cmp { get; set; }
 

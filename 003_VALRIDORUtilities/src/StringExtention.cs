@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace VALRIDOR.Utilities
 {
@@ -56,7 +57,7 @@ namespace VALRIDOR.Utilities
         /// <returns></returns>
         public static string TrimSingleStart(this string input, char character)
         {
-            if (input[0] == character)
+            if (input.Length > 0 && input[0] == character)
             {
                 return input.Substring(1);
             }
@@ -111,7 +112,7 @@ namespace VALRIDOR.Utilities
         /// <returns></returns>
         public static List<T> FromCsvString<T>(this string input, char seperator = ',')
         {
-            return input.Split(seperator).Select(i => (T)Convert.ChangeType(i.Trim().TrimSingleBothEnds('"').Replace(@"\""", "\""), typeof(T))).ToList();
+            return Regex.Split(input, Regex.Escape(seperator.ToString()) + @"(?=(?:(?:[^""\\]|\\.)*""(?:[^""\\]|\\.)*"")*(?:[^""\\]|\\.)*$)").Select(i => (T)Convert.ChangeType(i.Trim().TrimSingleBothEnds('"').Replace(@"\""", "\""), typeof(T))).ToList();
         }
 
         /// <summary>

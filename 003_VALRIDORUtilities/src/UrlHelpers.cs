@@ -12,8 +12,8 @@ namespace VALRIDOR.Utilities
         {
             return (URLParams.Count() > 0 ? "?" : string.Empty) +
                 string.Join("&", URLParams.Select(p =>
-                    string.Format("{0}={1}", HttpUtility.UrlPathEncode(p.Key),
-                        HttpUtility.UrlPathEncode(p.Value))));
+                    string.Format("{0}={1}", HttpUtility.UrlEncode(p.Key),
+                        HttpUtility.UrlEncode(p.Value))));
         }
 
         public static string ToUrlParamsString(this Dictionary<string, string> URLParams)
