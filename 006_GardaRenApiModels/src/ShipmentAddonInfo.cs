@@ -12,10 +12,12 @@ namespace GardaRen.ApiModels
     [DataContract(IsReference = true)]
     public class ShipmentAddonInfo
     {
+        [DataMember]
         public string Key { get; set; }
         /// <summary>
         /// Nesting makes a tree. A leaf has an empty Values list, not null.
         /// </summary>
+        [DataMember]
         public List<ShipmentAddonInfo> Values { get; set; } = new List<ShipmentAddonInfo>();
     }
 }

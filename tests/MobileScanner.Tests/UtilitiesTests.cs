@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Web;
+using GardaRen.ApiModels;
 using VALRIDOR.Utilities;
 using Xunit;
 
@@ -49,6 +52,18 @@ namespace MobileScanner.Tests
         {
             var query = HttpUtility.ParseQueryString(UrlHelpers.OptionalUrlParams(new Dictionary<string, string> { ["search"] = "a&b=c+d e", ["page"] = "2" }));
             Assert.Equal(("a&b=c+d e", "2"), (query["search"], query["page"]));
+        }
+
+        [Fact]
+        public void ShipmentAddonInfoTreeSurvivesSerialization()
+        {
+            var info = new ShipmentAddonInfo { Key = "insurance", Values = { new ShipmentAddonInfo { Key = "500 GBP" } } };
+            var serializer = new DataContractSerializer(typeof(ShipmentAddonInfo));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, info);
+            stream.Position = 0;
+            var read = (ShipmentAddonInfo)serializer.ReadObject(stream);
+            Assert.Equal(("insurance", "500 GBP"), (read.Key, read.Values.Single().Key));
         }
     }
 }

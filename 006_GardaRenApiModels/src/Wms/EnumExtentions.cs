@@ -81,12 +81,12 @@ namespace GardaRen.ApiModels.Wms
         };
 
         /// <summary>
-        /// First returns the first key in insertion order whose value matches, so Single becomes 0,
-        /// not 3. Throws InvalidOperationException if no entry matches.
+        /// Last returns the last key in insertion order whose value matches, so Single becomes 3,
+        /// not 0. Throws InvalidOperationException if no entry matches.
         /// </summary>
         public static int ToIntProductType(this EProductType input)
         {
-            return ProductTypes.First(f => f.Value == input).Key;
+            return ProductTypes.Last(f => f.Value == input).Key;
         }
 
         /// <summary>
