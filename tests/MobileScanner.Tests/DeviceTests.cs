@@ -19,7 +19,8 @@ namespace MobileScanner.Tests
         public async Task LoginRefusesEmptyFieldsAndWrongPasswordThenSurvivesRestart()
         {
             await using var phone = await Phone.StartAsync(loggedIn: false);
-            phone.Do("tap Login");
+            phone.Shows("switch: on");
+            phone.Do("toggle switch", "tap Login");
             phone.Shows("You must specify an Application Id.");
             phone.Do("tap OK", "type Application URL: localhost", "tap Login");
             phone.Shows("You must specify a User Name.");

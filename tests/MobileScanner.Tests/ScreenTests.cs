@@ -30,6 +30,10 @@ namespace MobileScanner.Tests
             phone.Do("tap OK", "tap Scan To Bay", "enter 1 CONT500", "enter 1 5000000000011");
             Assert.Contains("[2] : \"0\"", phone.Screen.Replace("(disabled)", ""));
             Assert.DoesNotContain("(disabled)", phone.Screen);
+            phone.Do("type 1 2", "type 2 12x", "tap Submit");
+            phone.Shows("Could not get a number from the value \"12x\".");
+            phone.Do("tap OK");
+            phone.Shows("== Scan Stock Items ==");
             phone.Do("type 1 2", "type 2 12", "type 3 LOT7", "tap Submit");
             phone.Shows("BEANS-400", "CONT500", "RECV-BAY1", "24");
 
@@ -61,6 +65,14 @@ namespace MobileScanner.Tests
             phone.Shows("== Goods Receipt Document ==", "PO-1002");
             phone.Do("tap Close", "enter 2 1");
             phone.Shows("PO-1001");
+
+            // A bay saved by an earlier session that the warehouse no longer has: the container is not moved there.
+            phone.Do("tap Close");
+            phone.Handheld.Loop.Invoke(() => Application.Current.Properties["ScanToBayLocation"] = "RECV-BAY9");
+            phone.Do("enter 2 1", "tap Scan", "tap Scan To Bay", "enter 1 CONT800");
+            phone.Shows("Error moving container CONT800 to RECV-BAY9:", "404: Not Found");
+            phone.Do("tap OK");
+            phone.Shows("== Scan Products ==");
         }
 
         [Fact]
@@ -104,6 +116,28 @@ namespace MobileScanner.Tests
             phone.Do("tap OK", "tap Scan", "enter 1 15000000000018", "enter 1 5000000000011", "tap OK", "tap [...]", "tap Mark as READY", "tap Yes");
             phone.Shows("== Goods Dispatch Packing ==", "Document Id: 5");
             Assert.DoesNotContain("Document Id: 4", phone.Screen);
+        }
+
+        [Fact]
+        public async Task GoodsDispatchProductWithoutBarcodeBlankScanAndBackButton()
+        {
+            await using var phone = await Phone.StartAsync();
+            var products = new ProductClient(phone.Server.Http, phone.Server.Token, phone.Server.WmsUrl);
+            var soup = (await products.FindAsync(Server.Acme, "SOUP-TOM")).Single();
+            soup.Barcode = null;
+            await products.SaveAsync(soup);
+
+            phone.Do("tap Goods Dispatch", "pick 1 1", "enter 2 gd5", "tap Scan", "enter 1 XYZ", "tap OK", "enter 1");
+            phone.Shows("Barcode  is not valid!");
+            phone.Do("tap OK", "enter 1 soup-tom");
+            phone.Shows("Fully Packed");
+            phone.Do("tap OK");
+            phone.Shows("== Pack Dispatch ==");
+
+            await new DocumentClient(phone.Server.Http, phone.Server.Token, phone.Server.WmsUrl).ChangeDocumentStatus(new Guid("00000000-0000-0000-0000-000000000005"), EDocumentStatus.Ready, true);
+            phone.Do("back");
+            phone.Shows("== Goods Dispatch Packing ==", "Document Id: \"\"", "Document Id: 4");
+            Assert.DoesNotContain("Document Id: 5", phone.Screen);
         }
 
         [Fact]

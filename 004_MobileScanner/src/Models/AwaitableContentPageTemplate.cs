@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -42,10 +43,14 @@ namespace MobileScanner.Models
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            // TrySetResult lets only the first completion take effect. Any later disappear or pop
-            // leaves the finished task unchanged.
-            tcs.TrySetResult(true);//set the result to true
+            // Only a page that has left the navigation and modal stacks is closed; one that another
+            // page covers stays open. TrySetResult lets only the first completion take effect. Any
+            // later disappear or pop leaves the finished task unchanged.
+            if (!Navigation.NavigationStack.Contains(this) && !Navigation.ModalStack.Contains(this))
+                tcs.TrySetResult(popResult);//true, or the result the Pop was called with
         }
+
+        bool popResult = true;
 
         /// <summary>
         /// Pops the page and completes the closed task.
@@ -54,9 +59,9 @@ namespace MobileScanner.Models
         /// <returns></returns>
         public async Task PopAwaitableAsync(bool result) 
         {
+            popResult = result;
+            // Popping raises OnDisappearing, which completes the task with this result.
             await this.Navigation.PopAsync();
-            // Popping may already have raised OnDisappearing, which completes the task with true.
-            // In that case this result is not the one awaiters see.
             tcs.TrySetResult(result);
         }
 	}

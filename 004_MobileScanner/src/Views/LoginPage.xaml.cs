@@ -21,7 +21,7 @@ namespace MobileScanner.Views
             usernameField.Text = Application.Current.Properties.FirstOrDefault(f => f.Key == "LoginUserName").Value?.ToString();
 
             bool tempBool = true;
-            bool.TryParse(Application.Current.Properties.FirstOrDefault(f => f.Key == "SecureConnection").Value?.ToString(), out tempBool);
+            if (!bool.TryParse(Application.Current.Properties.FirstOrDefault(f => f.Key == "SecureConnection").Value?.ToString(), out tempBool)) tempBool = true;
 
             secureSwitch.IsToggled = tempBool;
         }

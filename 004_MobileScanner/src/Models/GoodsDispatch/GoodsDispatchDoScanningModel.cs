@@ -137,11 +137,11 @@ namespace MobileScanner.Models.GoodsDispatch
         {
 
             // Comparison is case-insensitive after trimming, so " ab12 " matches a product barcode
-            // "AB12".
-            var bc = scan.Trim().ToLower();
-            if (bc == this.Product.Barcode.ToLower()
-                || bc == this.Product.SKU.ToLower()
-                || bc == (this.Product.ScanningData.FirstOrDefault()?.OuterBarcode.ToLower() ?? ""))
+            // "AB12". A blank scan matches nothing, nor does a code the product does not have.
+            var bc = scan?.Trim().ToLower() ?? "";
+            if (bc != "" && (bc == this.Product.Barcode?.ToLower()
+                || bc == this.Product.SKU?.ToLower()
+                || bc == (this.Product.ScanningData.FirstOrDefault()?.OuterBarcode?.ToLower() ?? "")))
             {
 
                 // The local count is checked before calling the server, so a line with 5 allocated

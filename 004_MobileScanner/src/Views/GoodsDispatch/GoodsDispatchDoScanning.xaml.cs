@@ -33,9 +33,9 @@ namespace MobileScanner.Views.GoodsDispatch
                 System.Console.WriteLine(x);
                 DisplayAlert("ERROR", x.Message, "OK");
 
-                // Pops from a background thread once construction fails; the page has not been
+                // Pops once the caller has pushed the page and it appears; the page has not been
                 // pushed yet at this point.
-                Task.Run(() => PopAwaitableAsync(false));
+                Appearing += async (s, e) => await PopAwaitableAsync(false);
 
             }
             finally
@@ -59,12 +59,15 @@ namespace MobileScanner.Views.GoodsDispatch
         private TaskCompletionSource<bool> tcs { get; set; }
         public async Task PopAwaitableAsync(bool result)
         {
+            // Only the first call pops: a second (two scans both fully packed, or Close after
+            // auto-close) would pop the page below and set the result twice.
+            if (popping) return;
+            popping = true;
             await Navigation.PopAsync();
 
-            // SetResult throws if called twice, so a second pop (Close after auto-close) would
-            // fault.
             tcs.SetResult(result);
         }
+        private bool popping;
 
         private async void OnClose(object sender, EventArgs e)
         {
@@ -94,10 +97,9 @@ namespace MobileScanner.Views.GoodsDispatch
             }
 
 
-            // Runs even when the scan failed or Model is null from a failed constructor, so a
-            // failed constructor makes this line throw. Equality only: a packed quantity that
-            // overshoots the allocation never closes the page.
-            if (Model.DocumentProductLine.QtyAllocated == Model.DocumentProductLine.QtyPacked)
+            // Runs even when the scan failed, but not when Model is null from a failed constructor.
+            // Equality only: a packed quantity that overshoots the allocation never closes the page.
+            if (Model != null && Model.DocumentProductLine.QtyAllocated == Model.DocumentProductLine.QtyPacked)
             {
                 await DisplayAlert("Fully Packed", "", "OK");
 

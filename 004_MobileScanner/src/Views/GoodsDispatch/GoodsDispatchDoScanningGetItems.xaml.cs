@@ -70,7 +70,7 @@ namespace MobileScanner.Views.GoodsDispatch
             {
                 // Each modal completes its own task; an empty or whitespace-only scan ends the
                 // loop, so the picker stops scanning by submitting a blank entry.
-                await getScan.PageClosedTask;
+                if (!await getScan.PageClosedTask) break;
                 var scanned = getScan.Scan.Trim();
                 if (scanned == "")
                     break;

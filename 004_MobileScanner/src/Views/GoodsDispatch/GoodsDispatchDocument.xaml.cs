@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GardaRen.ApiModels.Wms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -28,6 +29,17 @@ namespace MobileScanner.Views.GoodsDispatch
 
             Model = new Models.GoodsDispatch.GoodsDispatchDocumentModel(id);
             BindingContext = Model;
+        }
+
+        /// <summary>
+        /// Leaving by the back button pops the page without PopAwaitableAsync, so the caller is
+        /// told here; a page pushed on top leaves this one on the stack and open.
+        /// </summary>
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            if (!Navigation.NavigationStack.Contains(this))
+                Tcs.TrySetResult(true);
         }
 
         /// <summary>

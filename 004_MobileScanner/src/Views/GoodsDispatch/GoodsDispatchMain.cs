@@ -156,7 +156,7 @@ namespace MobileScanner.Views.GoodsDispatch
                 // "123". Every "GD" in the text is removed, not just a leading one.
                 string quickFindText = QuickFind.Text.ToUpper().Replace("GD", "");
 
-                int.TryParse(quickFindText, out int integerId);
+                int integerId = int.Parse(quickFindText);
 
                 // Convert to zero-padded Guid
                 var docId = integerId.ToZeroPaddedGuid();

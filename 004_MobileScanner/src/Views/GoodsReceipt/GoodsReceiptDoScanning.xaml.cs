@@ -180,8 +180,8 @@ namespace MobileScanner.Views.GoodsReceipt
 
             Container container = null; 
 
-            // Any failure while loading or moving leaves container null or as last loaded. The
-            // null check below then reports it as not found.
+            // A failure while loading leaves container null, and the null check below reports it
+            // as not found. A failure while moving a loaded container to the bay ends the scan.
             try
             {
                 // Create of load the container:
@@ -196,9 +196,13 @@ namespace MobileScanner.Views.GoodsReceipt
                     container = await App.ContainerClient.LoadOrCreateAsync(cont.Scan, false);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                if (container != null)
+                {
+                    await DisplayAlert("Error", "Error moving container " + container.Barcode + " to " + Model.ScanToBayLocation + ": " + ex.Message + " " + ex.InnerException?.Message, "OK");
+                    return;
+                }
             }
 
             if (container == null)

@@ -100,7 +100,7 @@ namespace MobileScanner.Views.GoodsReceipt
       // whose prompt shows the last result.
       while (true)
       {
-        await getScan.PageClosedTask;
+        if (!await getScan.PageClosedTask) break;
 
         string lastScan = getScan.Scan.Trim();
         int lastCount = 0;
@@ -109,7 +109,7 @@ namespace MobileScanner.Views.GoodsReceipt
         // we have two different possiblities. 
         // 1. We scan a compound barcode with more than 1 serial number. We handle the multi-serial numbers and then display that.
         // 2. We have a single serial number which we display on the next screen without special formatting.
-        foreach (string scan in getScan.Scan.Split('&'))
+        foreach (string scan in lastScan.Split('&', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
         {
           // A compound barcode holds serials joined by '&'. Each part is upper-cased before the
           // uniqueness check, so "ab1" and "AB1" count as duplicates.
@@ -149,6 +149,7 @@ namespace MobileScanner.Views.GoodsReceipt
         await DisplayAlert("Alert", $"Could not get a number from the value \"{QtyEntry.Text?.Trim()}\".", "OK");
         QtyEntry.Text = "";
         QtyEntry.Focus();
+        return;
       }
 
       if(Int32.TryParse(PackQtyEntry.Text?.Trim() ?? "", out result))
@@ -160,10 +161,9 @@ namespace MobileScanner.Views.GoodsReceipt
         await DisplayAlert("Alert", $"Could not get a number from the value \"{PackQtyEntry.Text?.Trim()}\".", "OK");
         PackQtyEntry.Text = "";
         PackQtyEntry.Focus();
+        return;
       }
 
-      // Submission is still checked after a failed parse, so a bad entry keeps a previously parsed
-      // qty.
       if (Model.QtyScanned < 1)
       {
         await DisplayAlert("Alert", "You must scan at least 1 pack of any qty.", "OK");

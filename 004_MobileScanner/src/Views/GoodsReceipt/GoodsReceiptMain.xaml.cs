@@ -159,6 +159,7 @@ namespace MobileScanner.Views.GoodsReceipt
             }
             finally
             {
+                documentList.IsRefreshing = false;
                 CompanyPicker.IsEnabled = true;
             }
         }
@@ -172,8 +173,8 @@ namespace MobileScanner.Views.GoodsReceipt
               
                 //try and parse a number from this string:
                 int _docid = 0;
-                // A failed parse leaves 0, and 0 is still passed on to OpenDocument.
-                int.TryParse(_parsekey, out _docid);
+                // A failed parse throws, and the catch below shows it.
+                _docid = int.Parse(_parsekey);
 
 
                 await OpenDocument(_docid.ToZeroPaddedGuid());

@@ -13,13 +13,13 @@ namespace MobileScanner.Views.Shared
         public string Detail { get; set; }
         public string Scan { get; set; }
         
-        public async Task PopAwaitableAsync()
+        public async Task PopAwaitableAsync(bool result = true)
         {
             await Navigation.PopAsync();
 
             // SetResult may run only once per page; a second call throws. Awaiters of
-            // PageClosedTask resume only after the pop.
-            tcs.SetResult(true);
+            // PageClosedTask resume only after the pop, with false when no scan was taken.
+            tcs.SetResult(result);
         }
 
         public Task<bool> PageClosedTask { get { return tcs.Task; } }
@@ -57,10 +57,10 @@ namespace MobileScanner.Views.Shared
             }
             catch (Exception ex)
             {
-                // The page closes even on error so awaiting callers are not left waiting; Scan may
-                // be unset.
+                // The page closes even on error so awaiting callers are not left waiting; false
+                // tells them Scan may be unset.
                 await DisplayAlert("Error", "Error processing the scan data: " + ex.Message + " " + ex.InnerException?.Message, "OK");
-                await PopAwaitableAsync();
+                await PopAwaitableAsync(false);
             }
         }
 
@@ -80,7 +80,7 @@ namespace MobileScanner.Views.Shared
             catch (Exception ex)
             {
                 await DisplayAlert("Error", "Error getting a scan with the camera: " + ex.Message + " " + ex.InnerException?.Message, "OK");
-                await PopAwaitableAsync();
+                await PopAwaitableAsync(false);
             }
         }
     }
