@@ -9,7 +9,7 @@ namespace MobileScanner.Models.GoodsReceipt
 {
     public class GoodsReceiptDoScanningModel : ViewModelBase
     {
-        #region 1. ViewData
+        #region ViewData
         private Document _document { get; set; }
         public Document Document
         {
@@ -71,7 +71,7 @@ namespace MobileScanner.Models.GoodsReceipt
         public ObservableCollection<ProductScan> Scans { get; set; }
         #endregion
 
-        #region 2. Constructors
+        #region Constructors
         public GoodsReceiptDoScanningModel(Document document)
         {            
             _document = document;

@@ -41,7 +41,7 @@ namespace MobileScanner.Models.GoodsReceipt
             CurrentAction = EGoodsReceiptMainActions.Nothing;
         }
 
-        #region 2. Functions
+        #region Functions
 
         public async Task LoadCompaniesAsync()
         {
