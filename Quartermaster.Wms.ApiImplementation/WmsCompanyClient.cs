@@ -28,11 +28,11 @@ namespace Quartermaster.Wms.ApiImplementation
 
         public async Task<WmsCompany> SaveAsync(WmsCompany input)
         {
-            var id = await Client.PostAsync<WmsCompany>("/V1/WmsCompany", input);
+            var saved = await Client.PostAsync<WmsCompany>("/V1/WmsCompany", input);
             // The POST reply is used only for its Id; the returned record is fetched again so
             // callers get the stored state. This costs a second request, and a failed reload fails
             // the whole save.
-            return await LoadAsync(id.Id);
+            return await LoadAsync(saved.Id);
         }
     }
 }

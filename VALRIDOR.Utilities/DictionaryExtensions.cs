@@ -16,7 +16,6 @@ namespace VALRIDOR.Utilities
             where T : class, new()
         {
             T Result = new T();
-            Type myType = Result.GetType();
             foreach (var pair in source)
             {
                 SetValue(Result, pair.Key, pair.Value);

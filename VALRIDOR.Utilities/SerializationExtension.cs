@@ -17,8 +17,7 @@ namespace VALRIDOR.Utilities
         public static T ToObjectFromXml<T>(this string XML)
         {
             var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-            var Result = (T)new XmlSerializer(typeof(T)).Deserialize(XmlReader.Create(new StringReader(XML), settings));
-            return Result;
+            return (T)new XmlSerializer(typeof(T)).Deserialize(XmlReader.Create(new StringReader(XML), settings));
 
         }
     }
