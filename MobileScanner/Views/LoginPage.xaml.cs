@@ -20,10 +20,10 @@ namespace MobileScanner.Views
             appIdField.Text = Application.Current.Properties.FirstOrDefault(f => f.Key == "ApplicationUrl").Value?.ToString();
             usernameField.Text = Application.Current.Properties.FirstOrDefault(f => f.Key == "LoginUserName").Value?.ToString();
 
-            bool tempBool = true;
-            if (!bool.TryParse(Application.Current.Properties.FirstOrDefault(f => f.Key == "SecureConnection").Value?.ToString(), out tempBool)) tempBool = true;
+            bool secureConnection = true;
+            if (!bool.TryParse(Application.Current.Properties.FirstOrDefault(f => f.Key == "SecureConnection").Value?.ToString(), out secureConnection)) secureConnection = true;
 
-            secureSwitch.IsToggled = tempBool;
+            secureSwitch.IsToggled = secureConnection;
         }
 
         protected override void OnAppearing()
@@ -68,7 +68,6 @@ namespace MobileScanner.Views
                     bool isLocal = App.BaseUrl.ToLower().Contains("localhost") || App.BaseUrl.ToLower().Contains("10.0.2.2");
 
                     TokenResponseModel response = await new TokenClient(App.HttpClient, (isLocal ? App.LocalLoginUrl : App.LoginUrl).Replace("%%BASEURL%%", App.BaseUrl) ?? "").GetTokenAsync(usernameField.Text.Trim(), passwordField.Text.Trim());
-                    var tokenDuration = response.Expires;
                     Application.Current.Properties["Token"] = response.ToXmlString();
                     UserName = response.UserName;
                     App.TokenHelper.sessionToken = response;

@@ -172,9 +172,8 @@ namespace MobileScanner.Views.GoodsReceipt
                 string _parsekey = QuickFind.Text.ToUpper().Replace("GR", "");
               
                 //try and parse a number from this string:
-                int _docid = 0;
                 // A failed parse throws, and the catch below shows it.
-                _docid = int.Parse(_parsekey);
+                int _docid = int.Parse(_parsekey);
 
 
                 await OpenDocument(_docid.ToZeroPaddedGuid());
