@@ -105,9 +105,9 @@ namespace MobileScanner
 		{
 			try
 			{
-				var fm = new ProductList();
-				await Navigation.PushAsync(fm);
-                fm.InitializeModel();
+				var pl = new ProductList();
+				await Navigation.PushAsync(pl);
+                pl.InitializeModel();
             }
             catch (Exception ex)
 			{

@@ -23,14 +23,14 @@ namespace MobileScanner.Models.GoodsDispatch
         }
 
         private int _QtyRequested { get; set; }
-        public int QtyReqested
+        public int QtyRequested
         {
             get => _QtyRequested;
             set
             {
                 _QtyRequested = value;
 
-                OnPropertyChanged("QtyReqested");
+                OnPropertyChanged("QtyRequested");
             }
         }
 

@@ -22,7 +22,7 @@ namespace MobileScanner.Views.GoodsDispatch
             Model.Container = container;
             Model.DocumentLine = documentLine;
 
-            Model.QtyReqested = documentLine.QtyRequested;
+            Model.QtyRequested = documentLine.QtyRequested;
             Model.QtyAllocated = documentLine.QtyAllocated;
         }
 

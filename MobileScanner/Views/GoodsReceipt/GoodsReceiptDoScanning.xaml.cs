@@ -116,8 +116,8 @@ namespace MobileScanner.Views.GoodsReceipt
 
                 // The trimmed, upper-cased form is used both for the existence check and for the
                 // stored value.
-                string ll = location.Scan.Trim().ToUpper();
-                var exists = await App.LocationClient.Exists(ll);
+                string locationBarcode = location.Scan.Trim().ToUpper();
+                var exists = await App.LocationClient.Exists(locationBarcode);
 
                 if (!exists)
                 {

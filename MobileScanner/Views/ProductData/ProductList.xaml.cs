@@ -96,8 +96,8 @@ namespace MobileScanner.Views.ProductData
 
         private async void OnOpenButton(object sender, EventArgs e)
         {
-            Button m = (Button)sender;
-            Guid guid = (Guid)m.CommandParameter;
+            Button b = (Button)sender;
+            Guid guid = (Guid)b.CommandParameter;
             await RegisterBarcodeOpen(guid);
         }
 

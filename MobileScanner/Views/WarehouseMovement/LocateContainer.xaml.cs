@@ -102,12 +102,12 @@ namespace MobileScanner.Views.WarehouseMovement
                     // All three lookups start before any is awaited, so they run together; if the
                     // container check fails, the location tasks are left running and their results
                     // are dropped.
-                    var c = App.ContainerClient.LoadAsync(_model.Container, false);
+                    var containerTask = App.ContainerClient.LoadAsync(_model.Container, false);
                     var locationExistsTask = App.LocationClient.Exists(_model.Location);
                     var locationEmptyTask = App.LocationClient.IsLocationEmpty(_model.Location);
                     try
                     {
-                        await c;
+                        await containerTask;
                     }
                     catch (Exception)
                     {
