@@ -20,7 +20,7 @@ namespace MobileScanner.Views
             appIdField.Text = Application.Current.Properties.FirstOrDefault(f => f.Key == "ApplicationUrl").Value?.ToString();
             usernameField.Text = Application.Current.Properties.FirstOrDefault(f => f.Key == "LoginUserName").Value?.ToString();
 
-            bool secureConnection = true;
+            bool secureConnection;
             if (!bool.TryParse(Application.Current.Properties.FirstOrDefault(f => f.Key == "SecureConnection").Value?.ToString(), out secureConnection)) secureConnection = true;
 
             secureSwitch.IsToggled = secureConnection;
